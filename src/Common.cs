@@ -56,20 +56,20 @@ namespace Common
             {
                 // Empty pieces are removed, so "..B" or "A.." gives one piece, fails the length
                 // check and falls through to the later rules.
-                string[] ls_Booking = Filter.Split(new string[] { ".." }, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] ls_Parts = Filter.Split(new string[] { ".." }, System.StringSplitOptions.RemoveEmptyEntries);
                 string ls_Filter = string.Empty;
-                if (ls_Booking.Length == 2)
+                if (ls_Parts.Length == 2)
                 {
-                    ls_Filter += " and " + FieldName + " >= '" + Quote(ls_Booking[0].Trim()) + "' and " + FieldName + " <= '" + Quote(ls_Booking[1].Trim()) + "' ";
+                    ls_Filter += " and " + FieldName + " >= '" + Quote(ls_Parts[0].Trim()) + "' and " + FieldName + " <= '" + Quote(ls_Parts[1].Trim()) + "' ";
                     return ls_Filter;
                 }
             }
 
             if (Filter.Contains("^"))
             {
-                string[] ls_Booking = Filter.Split("^".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
+                string[] ls_Parts = Filter.Split("^".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
                 string ls_Filter = string.Empty;
-                foreach (string s in ls_Booking)
+                foreach (string s in ls_Parts)
                 {
                     if (s.Trim().Length > 0)
                     {
@@ -83,9 +83,9 @@ namespace Common
 
             if (Filter.Contains("|"))
             {
-                string[] ls_Booking = Filter.Split("|".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
+                string[] ls_Parts = Filter.Split("|".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
                 string ls_Filter = string.Empty;
-                foreach (string s in ls_Booking)
+                foreach (string s in ls_Parts)
                 {
                     if (s.Trim().Length > 0)
                     {
