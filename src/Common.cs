@@ -57,11 +57,9 @@ namespace Common
                 // Empty pieces are removed, so "..B" or "A.." gives one piece, fails the length
                 // check and falls through to the later rules.
                 string[] ls_Parts = Filter.Split(new string[] { ".." }, System.StringSplitOptions.RemoveEmptyEntries);
-                string ls_Filter = string.Empty;
                 if (ls_Parts.Length == 2)
                 {
-                    ls_Filter += " and " + FieldName + " >= '" + Quote(ls_Parts[0].Trim()) + "' and " + FieldName + " <= '" + Quote(ls_Parts[1].Trim()) + "' ";
-                    return ls_Filter;
+                    return " and " + FieldName + " >= '" + Quote(ls_Parts[0].Trim()) + "' and " + FieldName + " <= '" + Quote(ls_Parts[1].Trim()) + "' ";
                 }
             }
 
